@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using SilverlightApplication6.Web;
+
+namespace SilverlightApplication6
+{
+    public partial class MainPage : UserControl
+    {
+        public MainPage()
+        {
+            // Builds the visual tree from MainPage.xaml.
+            InitializeComponent();
+            
+        }
+    }
+}
