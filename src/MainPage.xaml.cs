@@ -10,7 +10,7 @@ namespace SilverlightApplication6
         {
             // Builds the visual tree from MainPage.xaml.
             InitializeComponent();
-            
+            DataContext = new MainViewModel();
         }
     }
 }
