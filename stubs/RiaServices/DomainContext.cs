@@ -132,7 +132,6 @@ namespace System.ServiceModel.DomainServices.Client
 
         public event EventHandler Completed;
 
-        public bool IsComplete { get; private set; }
         public Exception Error { get; private set; }
         public bool HasError => Error != null;
 
@@ -171,7 +170,6 @@ namespace System.ServiceModel.DomainServices.Client
         {
             if (apply != null)
                 apply();
-            IsComplete = true;
             Completed?.Invoke(this, EventArgs.Empty);
             if (HasError && !_errorHandled)
                 ExceptionDispatchInfo.Throw(Error);
