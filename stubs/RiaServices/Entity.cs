@@ -36,8 +36,7 @@ namespace System.ServiceModel.DomainServices.Client
         {
             if (_deserializing || EntitySet == null)
                 return;
-            if ((EntitySet.Operations & EntitySetOperations.Edit) == 0)
-                throw new InvalidOperationException(GetType().Name + " entities cannot be edited.");
+            EntitySet.Require(EntitySetOperations.Edit);
             if (State == EntityState.Unmodified)
             {
                 Original = (Entity)MemberwiseClone();
