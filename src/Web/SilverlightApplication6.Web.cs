@@ -142,13 +142,8 @@ namespace SilverlightApplication6.Web {
         }
         
         private bool FilterProducts(Product entity) {
-            int? CategoryID = entity.CategoryID;
-            int thisCategoryID = this.CategoryID;
-            // GetValueOrDefault turns a null key into 0, so HasValue is needed too. For example, a
-            // product with a null CategoryID and a category with ID 0 would give 0 == 0, but
-            // HasValue excludes it.
-            return ((CategoryID.GetValueOrDefault() == thisCategoryID) 
-                        && CategoryID.HasValue);
+            // A product with a null CategoryID never matches, even a category with ID 0.
+            return (entity.CategoryID == this.CategoryID);
         }
         #endregion
         
@@ -601,11 +596,8 @@ namespace SilverlightApplication6.Web {
         }
         
         private bool FilterEmployee1(Employee entity) {
-            int employeeID = entity.EmployeeID;
-            int? ReportsTo = this.ReportsTo;
             // A null ReportsTo never matches, even an employee whose ID is 0.
-            return ((employeeID == ReportsTo.GetValueOrDefault()) 
-                        && ReportsTo.HasValue);
+            return (entity.EmployeeID == this.ReportsTo);
         }
         
         private EntityCollection<Employee> _employees1;
@@ -635,12 +627,8 @@ namespace SilverlightApplication6.Web {
         }
         
         private bool FilterEmployees1(Employee entity) {
-            int? ReportsTo = entity.ReportsTo;
-            int thisEmployeeID = this.EmployeeID;
-            // For example, ReportsTo null against EmployeeID 0 gives 0 == 0, but HasValue rejects
-            // it.
-            return ((ReportsTo.GetValueOrDefault() == thisEmployeeID) 
-                        && ReportsTo.HasValue);
+            // An employee with a null ReportsTo never matches, even against EmployeeID 0.
+            return (entity.ReportsTo == this.EmployeeID);
         }
         #endregion
         
